@@ -1,0 +1,110 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using JalveTia.UI;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+
+public class MainDlg : UIBaseComp
+{
+    public static MainDlg _instance;
+    [Header("图片放大放小的..三个最外层的父类")]
+    public List<GameObject> objList;
+    [Header("LogO图片")]
+    public GameObject logoImage;
+    [Header("Start按钮")]
+    public GameObject btn_Start;
+
+    private GameObject operationPointer;
+    private RectTransform content;
+    private float posx = 0, yV = 0;
+    int num;
+    public Animation logoAnim;
+    Vector3 pos = new Vector3(0, 0, 0);
+    protected override void Awake()
+    {
+        _instance = this;
+    }
+
+    void Start()
+    {
+    }
+
+    spoClass spo = new spoClass();
+    Vector3 pos1, pos2,scale,beginScale;
+    protected override void OnEnable()
+    {
+        // The run canvas stays hidden while the main menu is showing.
+        RunIngDlg._instance.canvas.enabled = false;
+        pos1 = new Vector3(480, 50, 0);
+        pos2 = new Vector3(480, -50, 0);
+        beginScale = new Vector3(1.2f, 1.2f, 1.2f);
+        scale = new Vector3(1.6f, 1.6f, 1.6f);
+        // The first three groups start at zero scale; objList needs at least five entries, since
+        // index 4 is scaled here.
+        objList[0].transform.localScale = pos;
+        objList[1].transform.localScale = pos;
+        objList[2].transform.localScale = pos;
+        objList[4].transform.localScale = beginScale;
+        StartCoroutine(showInfo());
+    }
+    void Update()
+    {
+        // Running each frame drives the pulse effect on three groups; the second group uses pos2,
+        // offset 100 below the others.
+        spo.SpoGUI(objList[0].transform, pos1, scale, 40, new Color32(77, 219, 91, 225), new Vector3(2, 2, 2));
+        spo.SpoGUI(objList[1].transform, pos2, scale, 40, new Color32(255, 231, 88, 225), new Vector3(2, 2, 2));
+        spo.SpoGUI(objList[2].transform, pos1, scale, 40, new Color32(86, 171, 255, 225), new Vector3(2, 2, 2));
+    }
+
+    public void onBtnLisenter(Button btn)
+    {
+        switch (btn.name)
+        {
+            case "btn_Start":
+                {
+                    // Each button hides the logo first and opens its dialog only after that
+                    // animation ends.
+                    logoAnim.Play("LogoHide");
+                    StartCoroutine(UI._instance.AnimListener(logoAnim, "LogoHide", () =>
+                    {
+                        UI._instance.ShowDlg(DlgId.RunIngDlg);
+                    }));
+
+                    break;
+                }
+            case "btn_Shop":
+                {
+                    logoAnim.Play("LogoHide");
+                    StartCoroutine(UI._instance.AnimListener(logoAnim, "LogoHide", () =>
+                    {
+                        UI._instance.ShowDlg(DlgId.ShopDlg);
+                    }));
+                    break;
+                }
+            case "btn_Set":
+                {
+                    logoAnim.Play("LogoHide");
+                    StartCoroutine(UI._instance.AnimListener(logoAnim, "LogoHide", () =>
+                    {
+                        UI._instance.ShowDlg(DlgId.SetDlg);
+                    }));
+                    break;
+                }
+            default:
+                break;
+        }
+    }
+
+    IEnumerator showInfo()
+    {
+        // Menu items appear half a second after the menu is enabled.
+        yield return new WaitForSeconds(0.5f);
+        logoImage.SetActive(true);
+        btn_Start.SetActive(true);
+        objList[0].SetActive(true);
+        objList[1].SetActive(true);
+        objList[2].SetActive(true);
+        objList[3].SetActive(true);
+    }
+}

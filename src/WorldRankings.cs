@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class WorldRankings {
+    public int rpc;
+    public int rankIndex;
+
+    public WorldRankings() {
+
+    }
+}
