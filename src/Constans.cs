@@ -28,6 +28,7 @@ public enum DlgId
 	RunIngDlg,
 	InSituReviveDlg,
 	ShopDlg,
+	SetDlg,
 }
 /// <summary>
 /// Names and comments are kept as they stand in the code.

@@ -116,7 +116,7 @@ public class GameData
     /// <returns>The int.</returns>
     /// <param name="key">Key.</param>
     /// <param name="defaultValue">Default value.</param>
-    public int GetInt(string key, int defaultValue)
+    public int GetInt(string key, int defaultValue = 0)
     {
         int value = defaultValue;
         if (_dictIntData.ContainsKey(key))

@@ -5,9 +5,8 @@ using JalveTia.UI;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
-public class MainDlg : UIBaseComp
+public partial class MainDlg : UIBaseComp
 {
-    public static MainDlg _instance;
     [Header("图片放大放小的..三个最外层的父类")]
     public List<GameObject> objList;
     [Header("LogO图片")]
@@ -19,35 +18,14 @@ public class MainDlg : UIBaseComp
     private RectTransform content;
     private float posx = 0, yV = 0;
     int num;
-    public Animation logoAnim;
     Vector3 pos = new Vector3(0, 0, 0);
     protected override void Awake()
     {
         _instance = this;
     }
 
-    void Start()
-    {
-    }
-
     spoClass spo = new spoClass();
     Vector3 pos1, pos2,scale,beginScale;
-    protected override void OnEnable()
-    {
-        // The run canvas stays hidden while the main menu is showing.
-        RunIngDlg._instance.canvas.enabled = false;
-        pos1 = new Vector3(480, 50, 0);
-        pos2 = new Vector3(480, -50, 0);
-        beginScale = new Vector3(1.2f, 1.2f, 1.2f);
-        scale = new Vector3(1.6f, 1.6f, 1.6f);
-        // The first three groups start at zero scale; objList needs at least five entries, since
-        // index 4 is scaled here.
-        objList[0].transform.localScale = pos;
-        objList[1].transform.localScale = pos;
-        objList[2].transform.localScale = pos;
-        objList[4].transform.localScale = beginScale;
-        StartCoroutine(showInfo());
-    }
     void Update()
     {
         // Running each frame drives the pulse effect on three groups; the second group uses pos2,
@@ -55,45 +33,6 @@ public class MainDlg : UIBaseComp
         spo.SpoGUI(objList[0].transform, pos1, scale, 40, new Color32(77, 219, 91, 225), new Vector3(2, 2, 2));
         spo.SpoGUI(objList[1].transform, pos2, scale, 40, new Color32(255, 231, 88, 225), new Vector3(2, 2, 2));
         spo.SpoGUI(objList[2].transform, pos1, scale, 40, new Color32(86, 171, 255, 225), new Vector3(2, 2, 2));
-    }
-
-    public void onBtnLisenter(Button btn)
-    {
-        switch (btn.name)
-        {
-            case "btn_Start":
-                {
-                    // Each button hides the logo first and opens its dialog only after that
-                    // animation ends.
-                    logoAnim.Play("LogoHide");
-                    StartCoroutine(UI._instance.AnimListener(logoAnim, "LogoHide", () =>
-                    {
-                        UI._instance.ShowDlg(DlgId.RunIngDlg);
-                    }));
-
-                    break;
-                }
-            case "btn_Shop":
-                {
-                    logoAnim.Play("LogoHide");
-                    StartCoroutine(UI._instance.AnimListener(logoAnim, "LogoHide", () =>
-                    {
-                        UI._instance.ShowDlg(DlgId.ShopDlg);
-                    }));
-                    break;
-                }
-            case "btn_Set":
-                {
-                    logoAnim.Play("LogoHide");
-                    StartCoroutine(UI._instance.AnimListener(logoAnim, "LogoHide", () =>
-                    {
-                        UI._instance.ShowDlg(DlgId.SetDlg);
-                    }));
-                    break;
-                }
-            default:
-                break;
-        }
     }
 
     IEnumerator showInfo()

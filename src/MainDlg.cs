@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 /// <summary>
 /// 主界面
 /// </summary>
-public class MainDlg : MonoBehaviour
+public partial class MainDlg
 {
     /// <summary>
     /// Set in Awake, so the last enabled MainDlg becomes the one other scripts reach through this
@@ -37,12 +37,7 @@ public class MainDlg : MonoBehaviour
 
     public TankeConfig _tankeConfig;
 
-    void Awake()
-    {
-        _instance = this;
-    }
-
-    void OnEnable()
+    protected override void OnEnable()
     {             
         // Every time the menu opens, the settings panel starts closed and shows the "off" button
         // state.
@@ -107,16 +102,25 @@ public class MainDlg : MonoBehaviour
             Debug.Log(11);
             buttonTiShi.SetActive(false);
         }
+        // The run canvas stays hidden while the main menu is showing.
+        RunIngDlg._instance.canvas.enabled = false;
+        pos1 = new Vector3(480, 50, 0);
+        pos2 = new Vector3(480, -50, 0);
+        beginScale = new Vector3(1.2f, 1.2f, 1.2f);
+        scale = new Vector3(1.6f, 1.6f, 1.6f);
+        // The first three groups start at zero scale; objList needs at least five entries, since
+        // index 4 is scaled here.
+        objList[0].transform.localScale = pos;
+        objList[1].transform.localScale = pos;
+        objList[2].transform.localScale = pos;
+        objList[4].transform.localScale = beginScale;
+        StartCoroutine(showInfo());
     }
 
     void Start()
     {
     }
 
-    void Update()
-    {
-
-    }
     public void onBtnLisenter(Button btn)
     {
         switch (btn.name)
@@ -181,6 +185,36 @@ public class MainDlg : MonoBehaviour
             case "ShopBtn":
                 UI._instance.ShowDlg(DlgId.ShopDlg);          
                 break;           
+            case "btn_Start":
+                {
+                    // Each button hides the logo first and opens its dialog only after that
+                    // animation ends.
+                    logoAnim.Play("LogoHide");
+                    StartCoroutine(UI._instance.AnimListener(logoAnim, "LogoHide", () =>
+                    {
+                        UI._instance.ShowDlg(DlgId.RunIngDlg);
+                    }));
+
+                    break;
+                }
+            case "btn_Shop":
+                {
+                    logoAnim.Play("LogoHide");
+                    StartCoroutine(UI._instance.AnimListener(logoAnim, "LogoHide", () =>
+                    {
+                        UI._instance.ShowDlg(DlgId.ShopDlg);
+                    }));
+                    break;
+                }
+            case "btn_Set":
+                {
+                    logoAnim.Play("LogoHide");
+                    StartCoroutine(UI._instance.AnimListener(logoAnim, "LogoHide", () =>
+                    {
+                        UI._instance.ShowDlg(DlgId.SetDlg);
+                    }));
+                    break;
+                }
             default:
                 break;
         }

@@ -11,6 +11,7 @@ public class RunIngDlg : MonoBehaviour
 {
     public static RunIngDlg _instance;
     public Transform baseNumObj;
+    public Canvas canvas;
 
     [Header("当前关卡的底座的个数")]
     public List<GameObject> baseNum;
