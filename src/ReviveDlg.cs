@@ -85,7 +85,7 @@ public class ReviveDlg : MonoBehaviour
             case "VideoBtn":
                 Time.timeScale = 0;
                 heartAnim.Stop("HeartAnim");               
-                ShowAdTool._instance.ShowAdUnity("Video",2);
+                ShowAdTool._instance.ShowAdUnity("Video",2, videoBack);
                 break;
             case "BackBtn":
                 Time.timeScale = 1;

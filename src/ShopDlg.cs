@@ -115,7 +115,7 @@ public class ShopDlg : MonoBehaviour
                 }
                 break;
             case "AdBtn":
-                ShowAdTool._instance.ShowAdUnity("Video", 3);
+                ShowAdTool._instance.ShowAdUnity("Video", 3, videoBack);
                 break;
             default:
                 break;

@@ -210,7 +210,7 @@ namespace UnityEngine
     /// <summary>Clips are blank art: each plays for a fixed short time of game time, then stops.</summary>
     public class Animation : Behaviour
     {
-        public const float ClipLength = 0.25f;
+        public const float ClipLength = 0.5f;
         private string clip;
         private double end;
 
