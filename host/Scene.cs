@@ -220,8 +220,6 @@ namespace Host
             {
                 Button(main.transform, name, main);
             }
-            main.setUpBtnOff = Child(main.transform, "setUpBtnOff");
-            main.setUpBtnOn = Child(main.transform, "setUpBtnOn");
             main.SetUpInfo = Child(main.transform, "SetUpInfo");
             foreach (string name in new[] { "musicBtn", "soundBtn", "vibrateBtn" })
             {
@@ -250,6 +248,7 @@ namespace Host
             result.nextCardBtn = Button(result.transform, "NextCardBtn", result);
             result.RestartBtn = Button(result.transform, "RestartBtn", result);
             Button(result.transform, "MainBtn", result);
+            Button(result.transform, "RankingBtn", result);
             result.yanHua = Label(result.transform, "yanHua", "烟花").gameObject;
             return result.gameObject;
         }
@@ -295,18 +294,14 @@ namespace Host
         private static GameObject Popup<T>(string name) where T : MonoBehaviour
         {
             var popup = Root(name);
-            var handler = popup.AddComponent<T>();
-            GameObject ok = Button(popup.transform, "OkBtn", handler);
-            var diamonds = Child(popup.transform, "ShowDiamonds");
-            typeof(T).GetField("ShowDiamonds").SetValue(handler, diamonds);
-            typeof(T).GetField("DiamondsText").SetValue(handler, Label(diamonds.transform, "DiamondsText", ""));
-            typeof(T).GetField("OkBtn").SetValue(handler, ok);
+            Button(popup.transform, "OkBtn", popup.AddComponent<T>());
             return popup;
         }
 
         /// <summary>
         /// As the engine gives a loaded scene: an unset serialized list is empty, a [Serializable] class a new
-        /// one, an unset object a blank placeholder (a child named after the field, holding its component type).
+        /// one, an unset object the child named after the field,
+        /// or else a blank placeholder there holding its component type.
         /// </summary>
         private static void FillUnset(MonoBehaviour mb)
         {
@@ -318,14 +313,10 @@ namespace Host
                     continue;
                 }
                 object value = null;
-                if (t == typeof(GameObject))
+                if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
                 {
-                    value = Child(mb.transform, f.Name);
-                }
-                else if (typeof(Component).IsAssignableFrom(t))
-                {
-                    GameObject placeholder = Child(mb.transform, f.Name);
-                    value = t == typeof(Transform) ? placeholder.transform : placeholder.AddComponent(t);
+                    GameObject holder = mb.transform.Find(f.Name)?.gameObject ?? Child(mb.transform, f.Name);
+                    value = t == typeof(GameObject) ? holder : holder.GetComponents<Component>().FirstOrDefault(t.IsInstanceOfType) ?? holder.AddComponent(t);
                 }
                 else if (t.IsArray)
                 {

@@ -221,7 +221,7 @@ namespace Tests
             Game game = ToRun(g => g.SetInt("haveCatNum", 2));
             game.Run("hold space");
             Until(() => Find("ShowNewInfo/OkBtn").activeInHierarchy);
-            Assert.Contains("ShowNewInfo/ShowDiamonds/DiamondsText: 钻石X50", game.Screen());
+            Assert.Contains("ShowNewInfo/DiamondsText: 钻石X50", game.Screen());
             int before = GameData.Instance.GetInt("diamonds");
             game.Run("click ShowNewInfo/OkBtn");
             Until(() => !UI._instance.showNewInfo.activeSelf);

@@ -18,6 +18,8 @@ namespace UnityEngine
 
         public Transform GetChild(int index) => children[index];
 
+        public Transform Find(string name) => children.Find(c => c.name == name);
+
         public void SetParent(Transform newParent) => SetParent(newParent, true);
 
         public void SetParent(Transform newParent, bool worldPositionStays)
