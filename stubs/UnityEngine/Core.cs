@@ -451,14 +451,12 @@ namespace UnityEngine
             Input.EndFrame();
             foreach (Object o in toDestroy.ToArray())
             {
-                DestroyImmediateAny(o);
+                Object.DestroyImmediate(o);
             }
             toDestroy.Clear();
             behaviours.RemoveAll(b => b.destroyed);
             colliders.RemoveAll(c => c.destroyed);
         }
-
-        private static void DestroyImmediateAny(Object o) => Object.DestroyImmediate(o);
 
         /// <summary>Unloads everything, as before a new scene.</summary>
         public static void Reset()
@@ -496,7 +494,7 @@ namespace UnityEngine
         {
             Collider[] active = colliders.Where(c => c.IsLive).ToArray();
             var positions = active.Select(c => c.transform.position).ToArray();
-            var now = new HashSet<(Collider, Collider)>();
+            var now = new List<(Collider, Collider)>();
             for (int i = 0; i < active.Length; i++)
             {
                 for (int j = i + 1; j < active.Length; j++)
@@ -519,7 +517,7 @@ namespace UnityEngine
                     }
                 }
             }
-            touching = now;
+            touching = new HashSet<(Collider, Collider)>(now);
         }
     }
 
