@@ -62,15 +62,16 @@ namespace Host
             ui.ShowAddPlayer = Popup<ShowAddPlayer>("ShowAddPlayer");
             ui.ShowAddPlayer.GetComponent<ShowAddPlayer>().showTanke = Enumerable.Range(0, Tanks).Select(i => new Sprite { name = "tank" + i }).ToList();
 
-            var extras = new List<GameObject> { Root("ShowFPS"), Root("Diamonds"), Root("Yu"), Root("test"), Root("mobileShake") };
-            extras[0].AddComponent<ShowFPS>();
-            var diamondsNum = Child(extras[1].AddComponent<Diamonds>().transform, "DiamondsNum");
-            extras[1].GetComponent<Diamonds>().DiamondsNum = diamondsNum.AddComponent<Text>();
-            diamondsNum.AddComponent<TextSpacing>()._textSpacing = 5;
-            extras[2].AddComponent<Yu>().distance = 2;
-            extras[3].AddComponent<Renderer>().material = new Material { name = "fade" };
-            extras[3].AddComponent<test>();
-            extras[4].AddComponent<mobileShake>();
+            var fps = Root("ShowFPS").AddComponent<ShowFPS>();
+            var diamonds = Root("Diamonds").AddComponent<Diamonds>();
+            diamonds.DiamondsNum = Child(diamonds.transform, "DiamondsNum").AddComponent<Text>();
+            diamonds.DiamondsNum.gameObject.AddComponent<TextSpacing>()._textSpacing = 5;
+            var fish = Root("Yu").AddComponent<Yu>();
+            fish.distance = 2;
+            var fade = Root("test");
+            fade.AddComponent<Renderer>().material = new Material { name = "fade" };
+            fade.AddComponent<test>();
+            var shake = Root("mobileShake").AddComponent<mobileShake>();
 
             foreach (GameObject go in Engine.Objects.ToArray())
             {
@@ -79,12 +80,11 @@ namespace Host
                     FillUnset(mb);
                 }
             }
-            var order = new Component[] { userData, configList, adTool, audio.transform, net, player, pagodaParent, roadParent, runIngDlg.transform, ui };
+            var order = new Component[] { userData, configList, adTool, audio.transform, net, player, pagodaParent, roadParent, runIngDlg, ui, fps, diamonds, fish, fade.transform, shake };
             foreach (Component c in order)
             {
                 c.gameObject.SetActive(true);
             }
-            extras.ForEach(e => e.SetActive(true));
         }
 
         private static T LoadConfig<T>() where T : AbstractConfig, new()

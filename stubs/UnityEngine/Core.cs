@@ -98,7 +98,6 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public GameObject gameObject => this;
         public bool activeSelf => self;
         public bool activeInHierarchy => !destroyed && self && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 

@@ -204,7 +204,6 @@ namespace UnityEngine.Networking
         public UploadHandler uploadHandler { get; set; }
         public DownloadHandler downloadHandler { get; set; }
         public long responseCode { get; private set; }
-        public string error { get; private set; }
 
         public void SetRequestHeader(string name, string value) => headers[name] = value;
 
@@ -238,7 +237,6 @@ namespace UnityEngine.Networking
             catch (Exception e) when (e is HttpRequestException || e is OperationCanceledException)
             {
                 responseCode = 0;
-                error = e.Message;
             }
             return new AsyncOperation { isDone = true };
         }
