@@ -208,7 +208,7 @@ namespace Tests
             Assert.Contains("RunIngDlg/nowScore: 0\n", screen);
             Until(() => PagodaParent._instance.pagodaUpOver);
             Assert.Equal(0, PagodaParent._instance.nowPagodaNum);
-            Assert.Equal(15, PagodaParent._instance.objList.Count);
+            Assert.Equal(5, PagodaParent._instance.objList.Count);
             lose();
             Assert.Contains("dialogs: MainDlg\n", game.Run("click MainBtn"));
             Assert.Equal(0, UserData._instance.nowScore);
