@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Text.Json;
 using System.Text.Json.Nodes;
 
 namespace RankServer
@@ -84,7 +83,7 @@ namespace RankServer
                 response.ContentType = "application/json";
                 response.OutputStream.Write(body);
             }
-            catch (Exception e) when (e is JsonException || e is NullReferenceException || e is InvalidOperationException || e is FormatException)
+            catch (Exception)
             {
                 response.StatusCode = 400;
             }
