@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using JalveTia.Comp;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -20,7 +19,6 @@ namespace Host
         /// <summary>Unloads what was there, builds the scene and wakes it in the order the scripts need.</summary>
         public static void Load(string rankUrl)
         {
-            Singletons.Clear();
             Engine.Reset();
             Assembly.Load("SDKControl");
             prefabs = Root("Prefabs").transform;

@@ -45,7 +45,7 @@ public class BoxInfoConfig : AbstractConfig
                 _BoxInfo.Clear();
             }
             string content = GameData.Instance.GetString(key, string.Empty);
-            _BoxInfo = JsonUtility.FromJson<BoxInfoConfig>(content)._BoxInfo;
+            JsonUtility.FromJsonOverwrite(content, this);
             this.initDict();
         }
         else

@@ -44,7 +44,7 @@ public class CardConfig : AbstractConfig
                 _CardInfo.Clear();
             }
             string content = GameData.Instance.GetString(key, string.Empty);
-            _CardInfo = JsonUtility.FromJson<CardConfig>(content)._CardInfo;
+            JsonUtility.FromJsonOverwrite(content, this);
             this.initDict();
         }
         else

@@ -159,6 +159,8 @@ public class GameData
     public void ClearData()
     {
         PlayerPrefs.DeleteAll();
+        _dictIntData.Clear();
+        _dictStrData.Clear();
     }
 
     /// <summary>

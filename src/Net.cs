@@ -45,7 +45,7 @@ public class Net : MonoBehaviour
     {
         onReciver = reciver;
 
-        UnityWebRequest request = new UnityWebRequest(url, "POST");
+        using UnityWebRequest request = new UnityWebRequest(url, "POST");
 
         byte[] postBytes = Encoding.Default.GetBytes(dic);
         request.uploadHandler = new UploadHandlerRaw(postBytes);

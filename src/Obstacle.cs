@@ -44,15 +44,11 @@ public class Obstacle : MonoBehaviour
         downBool = false;
 
         var cardConfig = ConfigList.Instance.cardConfig;
-        // A level past the end of the config falls back to a random configured level for its
-        // speeds.
-        int a = UserData._instance.nowCard;
-        if (a >= cardConfig._CardInfo.Count)
-        {
-            a = UnityEngine.Random.Range(0, cardConfig._CardInfo.Count);
-        }
+        // The speeds come from the level the tower was built from (a random configured level past
+        // the end of the config).
+        int a = PagodaParent._instance.cardIndex;
         // The rotation speed is indexed by the current tower, so it depends on
-        // PagodaParent.InitInfo having set nowPagodaNum before this runs.
+        // PagodaParent.InitInfo having set cardIndex and nowPagodaNum before this runs.
         rotateSpeed = cardConfig.GetInfo(a).ObstacSpeed[PagodaParent._instance.nowPagodaNum];
     }
 

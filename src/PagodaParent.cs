@@ -59,6 +59,9 @@ public class PagodaParent : BaseBehavior
     [Header("当前是第几个塔的节点")]
     public int nowPagodaNum = -1;
 
+    [Header("当前塔所用的关卡")]
+    public int cardIndex;
+
     [Header("随机的塔数")]
     public int randomNum;
 
@@ -228,6 +231,7 @@ public class PagodaParent : BaseBehavior
                 a = RoadParent._instance.testOk.cardNum;
                 Debug.LogError("测试...");
             }
+            cardIndex = a;
             // Past the configured tower count the index wraps to 0, so PagodaNum and ObstacleId
             // must have matching lengths.
             if (nowPagodaNum>=cardConfig.GetInfo(a).PagodaNum.Count)

@@ -31,6 +31,10 @@ public class ShootingDlg : MonoBehaviour
             {
                 BulletAdmin._instance.shooting = true;
             }
+            else
+            {
+                BulletAdmin._instance.shooting = false;
+            }
 
         }
         else

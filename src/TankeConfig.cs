@@ -45,7 +45,7 @@ public class TankeConfig : AbstractConfig
                 _TankeInfo.Clear();
             }
             string content = GameData.Instance.GetString(key, string.Empty);
-            _TankeInfo = JsonUtility.FromJson<TankeConfig>(content)._TankeInfo;
+            JsonUtility.FromJsonOverwrite(content, this);
             this.initDict();
         }
         else

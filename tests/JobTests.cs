@@ -176,6 +176,15 @@ namespace Tests
             Assert.Contains("ad Video 2", screen);
             Assert.False(UserData._instance.die);
             Assert.Equal(1f, Time.timeScale);
+
+            // Past the last configured level, the ring turns at the speed of its tower's level.
+            for (int run = 0; run < 8; run++)
+            {
+                ToRun(g => g.SetInt("nowCard", 2));
+                Until(() => UserData._instance.obstacleUpOver);
+                Obstacle ring = Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Obstacle>()).First(o => o != null);
+                Assert.Equal(ConfigList.Instance.cardConfig.GetInfo(PagodaParent._instance.cardIndex).ObstacSpeed[0], ring.rotateSpeed);
+            }
         }
 
         [Fact]
@@ -283,6 +292,14 @@ namespace Tests
             Assert.Equal("plain words", GameData.Instance.GetString("name", null));
             Assert.True(GameData.Instance.GetBool("flag"));
             Assert.Equal(0, GameData.Instance.GetInt("missing"));
+
+            GameData.Instance.ClearData();
+            GameData.Instance.SetInt("nowCard", 1);
+            PlayerPrefs.Reload();
+            FreshGameData();
+            Assert.Equal(0, GameData.Instance.GetInt("diamonds"));
+            Assert.Null(GameData.Instance.GetString("name", null));
+            Assert.Equal(1, GameData.Instance.GetInt("nowCard"));
         }
 
         [Fact]

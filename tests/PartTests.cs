@@ -25,8 +25,7 @@ namespace Tests
             Assert.Equal(new[] { 0, 1, 0 }, card.ObstacleId);
             Assert.Equal(new[] { 0f, 2.5f, 1f }, card.ObstacSpeed);
             cards.OnEnable();
-            CardConfig saved = JsonUtility.FromJson<CardConfig>(GameData.Instance.GetString("CardConfig", null));
-            Assert.Equal(new[] { 3, 4, 5 }, saved._CardInfo[0].PagodaNum);
+            Assert.Contains("\"PagodaNum\":[3,4,5]", GameData.Instance.GetString("CardConfig", null));
 
             var boxes = new BoxInfoConfig();
             boxes.resetData(new List<List<string>> { Row("4,3,50,2"), Row("1,5,80,0") });
@@ -39,13 +38,30 @@ namespace Tests
             tanks.resetData(new List<List<string>> { Row("3,突击坦克,1;300,0") });
             Assert.Equal("突击坦克", tanks.GetInfo(3).Name);
             Assert.Equal(new[] { 1, 300 }, tanks.GetInfo(3).Price);
+            tanks.SaveData();
+
+            // Past the first run the configs are read back from what was saved.
+            GameData.Instance.SetInt("first", 0);
+            var savedCards = new CardConfig();
+            savedCards.OnEnable();
+            Assert.Equal(new[] { 3, 4, 5 }, savedCards.GetInfo(7).PagodaNum);
+            var savedBoxes = new BoxInfoConfig();
+            savedBoxes.OnEnable();
+            Assert.Equal(5, savedBoxes.GetInfo(1).CatNum);
+            var savedTanks = new TankeConfig();
+            savedTanks.OnEnable();
+            Assert.Equal("突击坦克", savedTanks.GetInfo(3).Name);
         }
 
         [Fact]
         public void PoolTakesRestoresAndTakesBackTheSameUnit()
         {
             NewGame();
+            Transform first = Singletons.Get<Pool_Comp>("Pool_Bullet").transform;
+            // A new scene load finds the last one's pools destroyed and makes them again.
+            NewGame();
             Transform pool = Singletons.Get<Pool_Comp>("Pool_Bullet").transform;
+            Assert.NotSame(first, pool);
             Assert.Equal(BulletAdmin._instance.transform, pool.parent);
             BulletAdmin._instance.BulletCreate();
             Bullet bullet = pool.GetChild(0).GetComponent<Bullet>();

@@ -160,7 +160,23 @@ namespace UnityEngine
 
         public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(), options);
 
-        public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, options);
+        /// <summary>As the engine's, it makes no new engine objects: those are read with FromJsonOverwrite.</summary>
+        public static T FromJson<T>(string json) => typeof(Object).IsAssignableFrom(typeof(T))
+            ? throw new ArgumentException($"Cannot deserialize JSON to new instances of type '{typeof(T).Name}.'")
+            : JsonSerializer.Deserialize<T>(json, options);
+
+        /// <summary>Sets the serialized fields that the JSON holds; the others keep their values.</summary>
+        public static void FromJsonOverwrite(string json, object objectToOverwrite)
+        {
+            using JsonDocument document = JsonDocument.Parse(json);
+            foreach (FieldInfo f in Serialization.Fields(objectToOverwrite.GetType()))
+            {
+                if (document.RootElement.TryGetProperty(f.Name, out JsonElement value))
+                {
+                    f.SetValue(objectToOverwrite, value.Deserialize(f.FieldType, options));
+                }
+            }
+        }
     }
 
     public class ScriptableObject : Object { }

@@ -189,7 +189,7 @@ namespace UnityEngine.Networking
     public class DownloadHandlerBuffer : DownloadHandler { }
 
     /// <summary>A real HTTP call through HttpClient, made when sent; the yield resumes on the next frame.</summary>
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         private readonly string url, method;
@@ -206,6 +206,11 @@ namespace UnityEngine.Networking
         public long responseCode { get; private set; }
 
         public void SetRequestHeader(string name, string value) => headers[name] = value;
+
+        /// <summary>Nothing native is held here; each send already frees its HTTP messages.</summary>
+        public void Dispose()
+        {
+        }
 
         public AsyncOperation SendWebRequest()
         {

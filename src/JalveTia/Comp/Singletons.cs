@@ -11,7 +11,7 @@ namespace JalveTia.Comp {
             if (comp == null) {
                 GameObject go = new GameObject(name);
                 comp = go.AddComponent<T>();
-                m_singletons.Add(name, comp);
+                m_singletons[name] = comp;
             }
 
             return comp as T;
