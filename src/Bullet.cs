@@ -210,7 +210,7 @@ public class Bullet : Pooled_BehaviorUnit
         }
         else
         {
-            Player._instant.moveBool1 = true;
+            Player._instance.moveBool1 = true;
         }
         restore();
     }

@@ -40,7 +40,7 @@ public class BulletAdmin : BaseBehavior
     protected override void OnUpdate()
     {
         // Firing pauses while the player moves, after death, or while dialog 0 or 4 is showing.
-        if (shooting && !Player._instant.moveBool1 && !Player._instant.moveBool2 && !UserData._instance.die
+        if (shooting && !Player._instance.moveBool1 && !Player._instance.moveBool2 && !UserData._instance.die
            && !UI._instance.DlgList[0].activeInHierarchy && !UI._instance.DlgList[4].activeInHierarchy)
         {
             time1++;

@@ -9,7 +9,7 @@ public class Player : MonoBehaviour
 {
     #region 变量
 
-    public static Player _instant;
+    public static Player _instance;
 
     [Header("跑台")]
     public GameObject playerCube;
@@ -67,7 +67,7 @@ public class Player : MonoBehaviour
 
     private void Awake()
     {
-        _instant = this;
+        _instance = this;
     }
 
     private void OnEnable()

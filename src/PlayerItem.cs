@@ -93,7 +93,7 @@ public class PlayerItem : MonoBehaviour
                     // new selection.
                     UserData._instance.Refresh();
                     ShopDlg._instance.RefreshInfo();
-                    Player._instant.RefreshShowTanke();
+                    Player._instance.RefreshShowTanke();
                     break;
                 } 
         }

@@ -43,11 +43,11 @@ public class ResultDlg : MonoBehaviour
 
         yanHua.SetActive(false);    
         //清理信息
-        Player._instant._routePoint = new List<Vector3>();
-        Player._instant._rotationPoint = new List<Quaternion>();
+        Player._instance._routePoint = new List<Vector3>();
+        Player._instance._rotationPoint = new List<Quaternion>();
         UserData._instance._pagodaPoint = new List<Vector3>();
-        Player._instant.moveBool1 = false;
-        Player._instant.moveBool2 = false;
+        Player._instance.moveBool1 = false;
+        Player._instance.moveBool2 = false;
         
         // The scores are captured before the Refresh calls below, so the new-record test compares
         // against the old maximum.
@@ -120,7 +120,7 @@ public class ResultDlg : MonoBehaviour
                 }
                 UserData._instance.nowScore = 0;
                 //道剑的重置
-                Player._instant.Recover();
+                Player._instance.Recover();
                 UserData._instance.Refresh();
                 //宝塔的重置
                 RoadParent._instance.InitInfo();
@@ -133,7 +133,7 @@ public class ResultDlg : MonoBehaviour
                 UserData._instance.die = false;
                 UI._instance.ShowDlg(DlgId.RunIngDlg);
                 RoadParent._instance.InitInfo();
-                Player._instant.Recover();               
+                Player._instance.Recover();               
                 break;
             //主界面
             case "MainBtn":
@@ -144,12 +144,12 @@ public class ResultDlg : MonoBehaviour
                 {
                     UI._instance.ShowDlg(DlgId.MainDlg);
                     RoadParent._instance.InitInfo();
-                    Player._instant.Recover();
+                    Player._instance.Recover();
                 }
                 else 
                 {
                     UserData._instance.nowScore = 0;
-                    Player._instant.Recover();
+                    Player._instance.Recover();
                     UserData._instance.Refresh();
                     RoadParent._instance.InitInfo();
                     UI._instance.ShowDlg(DlgId.MainDlg);

@@ -52,12 +52,12 @@ public class Road : Pooled_BehaviorUnit
     {
         // Route positions and rotations are copied into two fresh lists on the player, so both
         // lists always have one entry per route point and share the same index.
-        Player._instant._routePoint = new List<Vector3>();
-        Player._instant._rotationPoint = new List<Quaternion>();
+        Player._instance._routePoint = new List<Vector3>();
+        Player._instance._rotationPoint = new List<Quaternion>();
         for (int i = 0; i < routePoint.Count; i++)
         {
-            Player._instant._routePoint.Add(routePoint[i].position);
-            Player._instant._rotationPoint.Add(routePoint[i].rotation);
+            Player._instance._routePoint.Add(routePoint[i].position);
+            Player._instance._rotationPoint.Add(routePoint[i].rotation);
         }
         for (int i = 0; i < pagodaPoint.Count; i++)
         {

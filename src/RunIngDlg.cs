@@ -268,7 +268,7 @@ public class RunIngDlg : MonoBehaviour
                 {
                     if (playerMove)
                     {
-                        Player._instant.moveBool1 = true;
+                        Player._instance.moveBool1 = true;
                     }
                     if (resultDlg)
                     {

@@ -10,7 +10,7 @@ public class ShootingDlg : MonoBehaviour
     private PagodaParent _pagodaParent;
     void Start()
     {
-        _player = Player._instant;
+        _player = Player._instance;
         _pagodaParent = PagodaParent._instance;
     }
     void Update()

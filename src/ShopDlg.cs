@@ -185,7 +185,7 @@ public class ShopDlg : MonoBehaviour
             UserData._instance.Refresh();
         }
         RefreshInfo();
-        Player._instant.RefreshShowTanke();
+        Player._instance.RefreshShowTanke();
         tiShi.SetActive(false);
     }
     private void videoBack()

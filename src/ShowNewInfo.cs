@@ -60,7 +60,7 @@ public class ShowNewInfo : MonoBehaviour
                     StartCoroutine(UI._instance.AnimListener(AddDiamondAnim, "AddDiamondAnim", () =>
                     {
                         UserData._instance.addDiamonds(num);
-                        Player._instant.moveBool1 = true;
+                        Player._instance.moveBool1 = true;
                         GameData.Instance.SetInt("haveCatNum", 0);
                         int id = GameData.Instance.GetInt("nowBoxID");
                         id++;
@@ -86,7 +86,7 @@ public class ShowNewInfo : MonoBehaviour
     void BackAmin() 
     {
         UserData._instance.addDiamonds(num);
-        Player._instant.moveBool1 = true;
+        Player._instance.moveBool1 = true;
         GameData.Instance.SetInt("haveCatNum", 0);
         int id = GameData.Instance.GetInt("nowBoxID");
         id++;

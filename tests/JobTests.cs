@@ -136,7 +136,7 @@ namespace Tests
             int diamonds = UserData._instance.diamonds;
             Assert.True(diamonds == 90 || (diamonds >= 94 && diamonds <= 109));
             Until(() => PagodaParent._instance.nowPagodaNum == 1 && PagodaParent._instance.pagodaUpOver);
-            Assert.Equal(8f, Player._instant.transform.position.x, 3);
+            Assert.Equal(8f, Player._instance.transform.position.x, 3);
             Assert.Equal(5, PagodaParent._instance.objList.Count);
             Assert.True(Find("base2/ok").activeSelf);
         }
@@ -258,13 +258,13 @@ namespace Tests
             game.Run("click tiShi/BuyBtn");
             Assert.Equal(1, UserData._instance.nowPlayerID);
             Assert.Equal(10, GameData.Instance.GetInt("diamonds"));
-            Assert.True(Player._instant.showTanKe[1].activeSelf);
+            Assert.True(Player._instance.showTanKe[1].activeSelf);
             Until(() => Find("ShowAddPlayer/OkBtn").activeInHierarchy);
             Assert.DoesNotContain("ShowAddPlayer", game.Run("click ShowAddPlayer/OkBtn"));
 
             game.Run("click PlayerItem(Clone)#0/ChoiceBtn");
             Assert.Equal(0, UserData._instance.nowPlayerID);
-            Assert.True(Player._instant.showTanKe[0].activeSelf);
+            Assert.True(Player._instance.showTanKe[0].activeSelf);
 
             game.Run("click AdBtn");
             Until(() => Find("ShowAddPlayer/OkBtn").activeInHierarchy);
