@@ -39,9 +39,9 @@ public class BulletAdmin : BaseBehavior
 
     protected override void OnUpdate()
     {
-        // Firing pauses while the player moves, after death, or while dialog 0 or 4 is showing.
+        // Firing pauses while the player moves, after death, or while the main or shop dialog is showing.
         if (shooting && !Player._instance.moveBool1 && !Player._instance.moveBool2 && !UserData._instance.die
-           && !UI._instance.DlgList[0].activeInHierarchy && !UI._instance.DlgList[4].activeInHierarchy)
+           && !UI._instance.DlgList[(int)DlgId.MainDlg].activeInHierarchy && !UI._instance.DlgList[(int)DlgId.ShopDlg].activeInHierarchy)
         {
             time1++;
             // Firing is counted in frames, not seconds, so the fire rate changes with frame rate.

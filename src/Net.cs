@@ -75,7 +75,7 @@ public class Net : MonoBehaviour
     public void Login()
     {
         LoginJson loginJson = new LoginJson();
-        loginJson.rpc = 101;
+        loginJson.rpc = (int)RPC.Login;
         loginJson.deviceID = deviceID;
         loginJson.avatarID = avatarID;
         loginJson.nickName = nickName;

@@ -31,9 +31,8 @@ public class UI : MonoBehaviour
 
     private void Update()
     {
-        // DlgList indices follow DlgId order, so index 0 is MainDlg and index 2 is RunIngDlg;
-        // shooting input stays on only while one of those is active.
-        if(DlgList[0].activeInHierarchy || DlgList[2].activeInHierarchy)
+        // Shooting input stays on only while the main or the run dialog is active.
+        if(DlgList[(int)DlgId.MainDlg].activeInHierarchy || DlgList[(int)DlgId.RunIngDlg].activeInHierarchy)
         {
             ShootingDlg.SetActive(true);
         }
@@ -77,10 +76,10 @@ public class UI : MonoBehaviour
     /// Run this as a coroutine. It polls once per frame until the named clip stops, then calls act
     /// once if it was given.
     /// </summary>
-    public IEnumerator AnimListener(Animation anin,string animName,Action act = null)
+    public IEnumerator AnimListener(Animation anim,string animName,Action act = null)
     {
         while (true) {
-            if (anin.IsPlaying(animName))
+            if (anim.IsPlaying(animName))
                 yield return null;
             else {
                 if (act != null)
