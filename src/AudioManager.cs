@@ -135,7 +135,7 @@ public class AudioManager : MonoBehaviour
             Debug.LogError("名字..." + bgName);
         }
     }
-    public void SoptBGAudio()
+    public void StopBGAudio()
     {
         bgAudioSource.Stop();
     }
@@ -182,7 +182,7 @@ public class AudioManager : MonoBehaviour
     /// </summary>
     /// <param name="name"></param>
     /// <param name="num"></param>
-    public void Voluation(string name, int num)
+    public void SetSwitch(string name, int num)
     {
         // Names other than "Music" and "Sound" are ignored.
         if (name == "Music")

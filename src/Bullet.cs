@@ -134,11 +134,11 @@ public class Bullet : Pooled_BehaviorUnit
             int rand = Random.Range(0, 100);
             if (rand <= 9)
             {
-                other.transform.parent.gameObject.GetComponent<Item>().PlayerDiamonds();
+                other.transform.parent.gameObject.GetComponent<Item>().PlayDiamonds();
             }
             // The shot is not recycled here; DiamondsBank recycles it when the cage animation
             // ends.
-            other.transform.parent.gameObject.GetComponent<Item>().PlayerAmin(DiamondsBank);
+            other.transform.parent.gameObject.GetComponent<Item>().PlayAnim(DiamondsBank);
         }
         //遇到了宝箱
         if (other.gameObject.layer == Layer.Box)
@@ -152,8 +152,8 @@ public class Bullet : Pooled_BehaviorUnit
                 // and reward again.
                 if(!other.transform.parent.gameObject.GetComponent<Item>().longziAnin.isPlaying)
                 {
-                    other.transform.parent.gameObject.GetComponent<Item>().PlayerDiamonds();
-                    other.transform.parent.gameObject.GetComponent<Item>().PlayerAmin(BoxBack);
+                    other.transform.parent.gameObject.GetComponent<Item>().PlayDiamonds();
+                    other.transform.parent.gameObject.GetComponent<Item>().PlayAnim(BoxBack);
                 }
             }
             else

@@ -30,7 +30,7 @@ public class BulletAdmin : BaseBehavior
     protected override void OnInitFirst()
     {
         _instance = this;
-        Item();
+        GetPool();
     }
 
     protected override void OnInitSecond()
@@ -82,9 +82,9 @@ public class BulletAdmin : BaseBehavior
     /// <summary>
     /// 显示创建子弹的配置
     /// </summary>
-    private void Item()
+    private void GetPool()
     {
-        // Singletons.Get is keyed by this name, so calling Item() again in BulletCreate gets the
+        // Singletons.Get is keyed by this name, so calling GetPool() again in BulletCreate gets the
         // same pool.
         string path = "Pool_Bullet";
         bulletPool = Singletons.Get<Pool_Comp>(path);
@@ -100,9 +100,9 @@ public class BulletAdmin : BaseBehavior
     public void BulletCreate()
     {
         bulletNum -= 1;
-        Item();
-        Bullet img = bulletPool.takeUnit<Bullet>();
-        img.transform.localPosition = new Vector3(0, 0, 0);
-        img.transform.localScale = new Vector3(1f, 1f, 1f);
+        GetPool();
+        Bullet bullet = bulletPool.takeUnit<Bullet>();
+        bullet.transform.localPosition = new Vector3(0, 0, 0);
+        bullet.transform.localScale = new Vector3(1f, 1f, 1f);
     }
 }

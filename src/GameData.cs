@@ -179,25 +179,25 @@ public class GameData
     /// 读取Bool
     /// </summary>
     /// <param name="key"></param>
-    /// <param name="defauleValue"></param>
-    public bool GetBool(string key, bool defauleValue = false)
+    /// <param name="defaultValue"></param>
+    public bool GetBool(string key, bool defaultValue = false)
     {
-        return GetBool2(key, defauleValue);
+        return GetBool2(key, defaultValue);
     }
 
     /// <summary>
     /// 读取Bool
     /// </summary>
     /// <param name="key"></param>
-    /// <param name="defauleValue"></param>
-    public bool GetBool2(string key, bool defauleValue = false)
+    /// <param name="defaultValue"></param>
+    public bool GetBool2(string key, bool defaultValue = false)
     {
         string valueInPref = null;
         if (_dictStrData.TryGetValue(key, out valueInPref))
         {
             return bool.Parse(valueInPref);
         }
-        return defauleValue;
+        return defaultValue;
     }
     #endregion
 

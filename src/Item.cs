@@ -64,7 +64,7 @@ public class Item : MonoBehaviour
     /// <summary>
     /// 播放动画
     /// </summary>
-    public void PlayerAmin(Action act = null)
+    public void PlayAnim(Action act = null)
     {
         longziAnin.gameObject.SetActive(true);
         AudioManager.Instance.PlayAudioSourceSui("Sui");
@@ -88,7 +88,7 @@ public class Item : MonoBehaviour
     /// <summary>
     /// 宝石动画
     /// </summary>
-    public void PlayerDiamonds()
+    public void PlayDiamonds()
     {
         diamondsZhaKaiAnim.gameObject.SetActive(true);
         diamondsZhaKaiAnim.Play("DiamondsZhaKai");

@@ -25,7 +25,7 @@ public class Net : MonoBehaviour
 
     public delegate void WebRequestBack(string ssid);
 
-    private WebRequestBack onReciver;
+    private WebRequestBack onReceiver;
 
     private void Awake()
     {
@@ -41,13 +41,13 @@ public class Net : MonoBehaviour
         Login();
     }
 
-    public IEnumerator Send(string dic, WebRequestBack reciver)
+    public IEnumerator Send(string json, WebRequestBack receiver)
     {
-        onReciver = reciver;
+        onReceiver = receiver;
 
         using UnityWebRequest request = new UnityWebRequest(url, "POST");
 
-        byte[] postBytes = Encoding.Default.GetBytes(dic);
+        byte[] postBytes = Encoding.Default.GetBytes(json);
         request.uploadHandler = new UploadHandlerRaw(postBytes);
         request.downloadHandler = new DownloadHandlerBuffer();
 
@@ -61,9 +61,9 @@ public class Net : MonoBehaviour
             //已经联网
             //网络且正确下载
             string res = request.downloadHandler.text;
-            if (onReciver != null)
+            if (onReceiver != null)
             {
-                onReciver(res);
+                onReceiver(res);
             }
         }
         else
@@ -82,20 +82,20 @@ public class Net : MonoBehaviour
 
         Dictionary<string, LoginJson> dics = new Dictionary<string, LoginJson>();
         dics.Add("data", loginJson);
-        string dic = JsonMapper.ToJson(dics);
+        string json = JsonMapper.ToJson(dics);
 
-        StartCoroutine(Send(dic, LoginReciver));
+        StartCoroutine(Send(json, LoginReceiver));
     }
 
-    public void LoginReciver(string str)
+    public void LoginReceiver(string str)
     {
         JsonData jsonData = JsonMapper.ToObject(str);
-        JsonData data = (JsonData)jsonData["data"].ToString();
-        JsonData WorldRankings = jsonData["data"]["avatarID"];
-        JsonData WorldRankings2 = jsonData["data"]["deviceID"];
-        JsonData WorldRankings3 = jsonData["data"]["nickName"];
-        JsonData WorldRankings4 = jsonData["data"]["score"];
-        JsonData WorldRankings5 = jsonData["data"]["rankIndex"];
+        JsonData data = jsonData["data"].ToString();
+        JsonData avatarID = jsonData["data"]["avatarID"];
+        JsonData deviceID = jsonData["data"]["deviceID"];
+        JsonData nickName = jsonData["data"]["nickName"];
+        JsonData score = jsonData["data"]["score"];
+        JsonData rankIndex = jsonData["data"]["rankIndex"];
         if (data != null)
         {
 

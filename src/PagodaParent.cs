@@ -54,7 +54,7 @@ public class PagodaParent : BaseBehavior
     public float upSpeed = 20;
 
     [Header("point起始位置")]
-    private Vector3 pointSatrV3;
+    private Vector3 pointStartV3;
 
     [Header("当前是第几个塔的节点")]
     public int nowPagodaNum = -1;
@@ -135,8 +135,8 @@ public class PagodaParent : BaseBehavior
             }
 
             point.transform.Rotate(Vector3.up * 5);
-            point.transform.localPosition = Vector3.MoveTowards(point.transform.localPosition, pointSatrV3, upSpeed * Time.deltaTime);
-            distance = (point.transform.localPosition - pointSatrV3).magnitude;
+            point.transform.localPosition = Vector3.MoveTowards(point.transform.localPosition, pointStartV3, upSpeed * Time.deltaTime);
+            distance = (point.transform.localPosition - pointStartV3).magnitude;
             _pagodaNum++;
             if (distance <= 0)
             {
@@ -203,7 +203,7 @@ public class PagodaParent : BaseBehavior
             pagodaUpOver = false;
             point.localPosition = UserData._instance._pagodaPoint[0];
             upSpeed = 20;
-            pointSatrV3 = point.localPosition;
+            pointStartV3 = point.localPosition;
             highPagodaV3 = point.localPosition;
             if (objList.Count != 0)
             {
@@ -255,11 +255,11 @@ public class PagodaParent : BaseBehavior
             for (int i = 1; i < randomNum; i++)
             {
                 _y = 0.25f + (i - 1) * 0.5f;
-                BulletCreate(rotationAngle, pagodaType);
+                PagodaCreate(rotationAngle, pagodaType);
             }
             endV3 = new Vector3(point.localPosition.x, _y, point.localPosition.z);
             // The tower starts half a block below ground, so the MoveTowards in OnUpdate raises it
-            // back to pointSatrV3.
+            // back to pointStartV3.
             point.localPosition = new Vector3(point.localPosition.x, -(_y+0.5f), point.localPosition.z);
             StartCoroutine(PagodaUp());
             if (UserData._instance._pagodaPoint.Count > 0)
@@ -288,7 +288,7 @@ public class PagodaParent : BaseBehavior
     /// <summary>
     /// 塔的具体创建
     /// </summary>
-    public void BulletCreate(int rotationAngle, int index)
+    public void PagodaCreate(int rotationAngle, int index)
     {
         _rotationAngle += rotationAngle;
         _num += 1;
@@ -307,11 +307,11 @@ public class PagodaParent : BaseBehavior
         PagodaPool.getList<Pagoda>().setTemplate(PagodaObj[index].Obj[_num]);
         PagodaPool.transform.parent = point;
         PagodaPool.transform.localPosition = new Vector3(0, 0, 0);
-        Pagoda img = PagodaPool.takeUnit<Pagoda>();
-        img.gameObject.SetActive(false);
-        img.transform.localPosition = new Vector3(0, _y, 0);
-        img.transform.localRotation = Quaternion.Euler(0, _rotationAngle, 0);
-        objList.Add(img.gameObject);
+        Pagoda pagoda = PagodaPool.takeUnit<Pagoda>();
+        pagoda.gameObject.SetActive(false);
+        pagoda.transform.localPosition = new Vector3(0, _y, 0);
+        pagoda.transform.localRotation = Quaternion.Euler(0, _rotationAngle, 0);
+        objList.Add(pagoda.gameObject);
     }
 
     /// <summary>

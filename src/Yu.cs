@@ -10,7 +10,7 @@ public class Yu : MonoBehaviour
 
     private float radian;
     private float dsLeft = 100; [Header("左边距的坐标")] private Vector3 left = new Vector3(0, 0, 0);
-    private float dsRigth = 100; [Header("右边距的坐标")] private Vector3 rigth = new Vector3(0, 0, 0);
+    private float dsRight = 100; [Header("右边距的坐标")] private Vector3 right = new Vector3(0, 0, 0);
     private Vector3 v3 = new Vector3(0, 0, 0);
     [Header("是否向右，默认向右")]
     public bool rightBool=true;
@@ -19,7 +19,7 @@ public class Yu : MonoBehaviour
     {
         // Both ends keep the start y and z, so only x moves, between -distance and +distance.
         left = new Vector3(-distance, transform.localPosition.y, transform.localPosition.z);
-        rigth = new Vector3(distance, transform.localPosition.y, transform.localPosition.z);
+        right = new Vector3(distance, transform.localPosition.y, transform.localPosition.z);
         // Facing right first targets the left point; the first arrival there flips the target to
         // the right.
         if (rightBool)
@@ -28,7 +28,7 @@ public class Yu : MonoBehaviour
         }
         else
         {
-            v3 = rigth;
+            v3 = right;
         } 
     }
     void Update()
@@ -39,14 +39,14 @@ public class Yu : MonoBehaviour
     void Move()
     {
         dsLeft = (transform.localPosition - left).magnitude;
-        dsRigth = (transform.localPosition - rigth).magnitude;
+        dsRight = (transform.localPosition - right).magnitude;
         // The distance can reach zero because MoveTowards stops exactly on the target.
         if (dsLeft <= 0)
         {
-            v3 = rigth;
+            v3 = right;
             transform.localRotation = Quaternion.Euler(0,180,0);
         }
-        if (dsRigth <= 0)
+        if (dsRight <= 0)
         {
             v3 = left; transform.localRotation = Quaternion.Euler(0, 0, 0);
         }
