@@ -56,7 +56,6 @@ public class Bullet : Pooled_BehaviorUnit
         {
             // Both x and y are zeroed each frame, so the shot stays on the pool's local z axis
             // whatever its spawn offset.
-            transform.localPosition = new Vector3(0f, transform.localPosition.y, transform.localPosition.z);
             transform.localPosition = new Vector3(0f, 0f, transform.localPosition.z);
             transform.Translate(Vector3.forward * bulletSpeed * Time.deltaTime);
             // Past local z 23 the shot has gone beyond the tower and goes back to the pool.

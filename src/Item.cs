@@ -82,7 +82,7 @@ public class Item : MonoBehaviour
                 if (act != null)
                     act();
             }));
-        })); ;
+        }));
     }
 
     /// <summary>

@@ -44,12 +44,9 @@ public class Obstacle : MonoBehaviour
         downBool = false;
 
         var cardConfig = ConfigList.Instance.cardConfig;
-        // The speeds come from the level the tower was built from (a random configured level past
-        // the end of the config).
-        int a = PagodaParent._instance.cardIndex;
-        // The rotation speed is indexed by the current tower, so it depends on
-        // PagodaParent.InitInfo having set cardIndex and nowPagodaNum before this runs.
-        rotateSpeed = cardConfig.GetInfo(a).ObstacSpeed[PagodaParent._instance.nowPagodaNum];
+        // The rotation speed comes from the level the tower was built from, indexed by the current
+        // tower, so it depends on PagodaParent.InitInfo having set cardIndex and nowPagodaNum first.
+        rotateSpeed = cardConfig.GetInfo(PagodaParent._instance.cardIndex).ObstacSpeed[PagodaParent._instance.nowPagodaNum];
     }
 
     private void Update()

@@ -243,13 +243,13 @@ public class PagodaParent : BaseBehavior
             int pagodaType = cardConfig.GetInfo(a).PagodaType;
             _obstacleId = cardConfig.GetInfo(a).ObstacleId[nowPagodaNum];
 
-            int png = 0;
+            int extraShots = 0;
             // Only the final tower of a level gets the extra Num shots.
             if (nowPagodaNum+1==cardConfig.GetInfo(a).PagodaNum.Count)
             {
-                png = cardConfig.GetInfo(a).Num;
+                extraShots = cardConfig.GetInfo(a).Num;
             }
-            BulletAdmin._instance.bulletNum = randomNum + png;
+            BulletAdmin._instance.bulletNum = randomNum + extraShots;
             // The loop starts at 1, so randomNum - 1 blocks are built; 20 gives 19 blocks at y
             // 0.25 to 9.25 in steps of 0.5.
             for (int i = 1; i < randomNum; i++)

@@ -51,8 +51,8 @@ public class ResultDlg : MonoBehaviour
         
         // The scores are captured before the Refresh calls below, so the new-record test compares
         // against the old maximum.
-        int i= UserData._instance.nowScore;
-        int j=UserData._instance.maxScore;
+        int score= UserData._instance.nowScore;
+        int lastMaxScore=UserData._instance.maxScore;
         //参数
         nowCard.text = (UserData._instance.nowCard + 1).ToString();
         // A des value of "0" marks a cleared level. The saved level index goes up by one, then
@@ -82,9 +82,9 @@ public class ResultDlg : MonoBehaviour
             des.text = "闯关失败";
         }
         // Only a strictly higher score is saved. A tie leaves the stored maximum unchanged.
-        if (i > j)
+        if (score > lastMaxScore)
         {
-            GameData.Instance.SetInt("maxScore", i);
+            GameData.Instance.SetInt("maxScore", score);
             UserData._instance.Refresh();
         }
         // Shown after the Refresh above, so maxScore already holds a new record if one was just

@@ -78,12 +78,11 @@ public class RoadParent : BaseBehavior
         {
             roadPool = Singletons.Get<Pool_Comp>("Pool_roadTest");
             int num = msg.GetInfo(testOk.cardNum).Road;
-            GameObject levelObj = null;
-            levelObj = roadPerfadList[num];
+            GameObject levelObj = roadPerfadList[num];
             roadPool.getList<Road>().setTemplate(levelObj);
 
             var card = roadPool.takeUnit<Road>();
-            card.GetComponent<Road>().InitInfo();
+            card.InitInfo();
             roadList.Add(card.gameObject);
             card.transform.localPosition = new Vector3(0, 0, 0);
             return;
@@ -102,8 +101,7 @@ public class RoadParent : BaseBehavior
         // config.
         ran = msg.GetInfo(nowCard).Road;
 
-        GameObject levelObj1 = null;
-        levelObj1 = roadPerfadList[ran];
+        GameObject levelObj1 = roadPerfadList[ran];
         string name = "Pool_" + levelObj1.name;
 
         // Each road prefab gets its own pool, keyed by the prefab name.
@@ -113,7 +111,7 @@ public class RoadParent : BaseBehavior
         roadPool.transform.localPosition = new Vector3(0, 0, 0);
         roadPool.transform.localScale = new Vector3(1, 1, 1);
         var card1 = roadPool.takeUnit<Road>();
-        card1.GetComponent<Road>().InitInfo();
+        card1.InitInfo();
         roadList.Add(card1.gameObject);
         card1.transform.localPosition = new Vector3(0, 0, 0);
     }

@@ -283,7 +283,7 @@ public class RunIngDlg : MonoBehaviour
     /// Resyncs the animated count with the saved count, for example after the count changes
     /// elsewhere.
     /// </summary>
-    public void info()
+    public void RefreshCatNum()
     {
         _haveCatNum = UserData._instance.haveCatNum;
     }

@@ -130,7 +130,7 @@ public class ShopDlg : MonoBehaviour
         TankeConfig _tankeConfig = ConfigList.Instance.TankeConfig;
         for (int i = 0; i < _tankeConfig._TankeInfo.Count; i++)
         {
-            GameObject obj = Instantiate(playerItemObj) as GameObject;
+            GameObject obj = Instantiate(playerItemObj);
             obj.SetActive(true);
             obj.transform.parent = content;
             // Item i is bound to config row i, so the list order matches the TankeConfig order.
@@ -167,7 +167,7 @@ public class ShopDlg : MonoBehaviour
         // buyId 0 never writes ownership or spends diamonds. Only the displays are refreshed.
         if (buyId!=0)
         {
-            string player = "player" + buyId.ToString();
+            string player = "player" + buyId;
             // Ownership is written under the same key both as an int and as a bool. MainDlg reads
             // it through GetBool.
             GameData.Instance.SetInt(player, 1);

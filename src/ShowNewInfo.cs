@@ -68,7 +68,7 @@ public class ShowNewInfo : MonoBehaviour
                         // Refresh runs after the writes so UserData reflects the new box ID and
                         // cat count.
                         UserData._instance.Refresh();
-                        RunIngDlg._instance.info();
+                        RunIngDlg._instance.RefreshCatNum();
                         if (RunIngDlg._instance.resultDlg)
                         {
                             UI._instance.ShowDlg(DlgId.ResultDlg);
@@ -92,7 +92,7 @@ public class ShowNewInfo : MonoBehaviour
         id++;
         GameData.Instance.SetInt("nowBoxID", id);
         UserData._instance.Refresh();
-        RunIngDlg._instance.info();
+        RunIngDlg._instance.RefreshCatNum();
         if (RunIngDlg._instance.resultDlg)
         {
             UI._instance.ShowDlg(DlgId.ResultDlg);
