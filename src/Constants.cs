@@ -30,9 +30,6 @@ public enum DlgId
 	ShopDlg,
 	SetDlg,
 }
-/// <summary>
-/// Names and comments are kept as they stand in the code.
-/// </summary>
 public enum GiftNode
 {
     GiftNode_Main,//首页页的礼包
