@@ -21,7 +21,7 @@ public class ReviveDlg : MonoBehaviour
     [Header("数字变化的动画")]
     public Animation heartAnim;
 
-    private float ds;
+    private float fillPerSecond;
     [Header("跳过按钮")]
     public GameObject backBtn;
 
@@ -36,7 +36,7 @@ public class ReviveDlg : MonoBehaviour
         _countDownTimt = countDownTimt;
         // The bar drains this fraction per second. With the default of 10, that is 0.1 per second,
         // so it empties in about 10 seconds.
-        ds = 1 / (float)countDownTimt;    
+        fillPerSecond = 1 / (float)countDownTimt;    
     }
 
     void Update()
@@ -55,7 +55,7 @@ public class ReviveDlg : MonoBehaviour
                 time1 = 0;
                 _countDownTimt--;
             }
-            fillAmount = fillAmount - ds * Time.deltaTime;
+            fillAmount = fillAmount - fillPerSecond * Time.deltaTime;
             countDownImg.fillAmount = fillAmount;
         }     
         if (_countDownTimt >= 0)

@@ -11,7 +11,7 @@ public class ShopDlg : MonoBehaviour
     [Header("展示车辆的底座")]
     public Transform diZuo;
 
-    private Vector3 r_v3=new Vector3(0,0,1);
+    private Vector3 rotateAxis=new Vector3(0,0,1);
 
     [Header("坦克的图片")]
     public List<Sprite> TanKeImg;
@@ -85,7 +85,7 @@ public class ShopDlg : MonoBehaviour
     void Update()
     {
         // Rotates 0.2 degrees per frame around z, so the speed depends on the frame rate.
-        diZuo.Rotate(r_v3 * 0.2f);
+        diZuo.Rotate(rotateAxis * 0.2f);
     }
 
     public void onBtnLisenter(Button btn)
