@@ -39,7 +39,8 @@ public class BulletAdmin : BaseBehavior
 
     protected override void OnUpdate()
     {
-        // Firing pauses while the player moves, after death, or while the main or shop dialog is showing.
+        // Firing pauses while the player moves, after death, or while the main or shop dialog is
+        // showing.
         if (shooting && !Player._instance.moveBool1 && !Player._instance.moveBool2 && !UserData._instance.die
            && !UI._instance.DlgList[(int)DlgId.MainDlg].activeInHierarchy && !UI._instance.DlgList[(int)DlgId.ShopDlg].activeInHierarchy)
         {
